@@ -121,11 +121,13 @@ public class Jobs : Play
     public void OneAudioManagerPlaysEachScenesAmbientTrack()
     {
         Start(0);
+        var audioManager = Find("AudioManager");
         Assert.Contains("play Ambient3", Printed());
         Do("key", "key");
         Assert.Equal("Beehive", Scene);
         Assert.Contains("play Ambient2", Printed());
         Assert.Equal(1, Count("AudioManager"));
+        Assert.Same(audioManager, Find("AudioManager"));
         Assert.False(AudioManager.instance.sounds.Single(s => s.name == "Ambient3").source.isPlaying);
     }
 
