@@ -91,7 +91,7 @@ namespace UnityEngine
         {
             if (c)
                 c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    ?.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args.Length == 0 ? null : args, null);
+                    ?.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
         internal static void StartRoutine(MonoBehaviour owner, IEnumerator routine)
