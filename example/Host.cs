@@ -22,6 +22,8 @@ public static class Host
     public static void Do(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+            return;
         try
         {
             switch (words[0])

@@ -26,7 +26,7 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Objects => objects.Where(o => o).ToArray();
 
-        // A fresh start: every object goes, kept or not, and scene index is loaded.
+        // A fresh start: every object goes, kept or not, and the scene of that index is loaded.
         public static void Start(int index)
         {
             objects.ForEach(Object.Destroy);
