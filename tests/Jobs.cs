@@ -99,8 +99,7 @@ public class Jobs : Play
     public void LevelEndsWithNoShellAndNoBall()
     {
         Start(2);
-        for (int shot = 0; shot < 3; shot++)
-            Do("key", "move Ball(Clone) 0 0", "wait 0.02");
+        ShootAndExplode(3);
         Do("wait 0.2");
         Assert.Equal("Beehive", Scene);
         Do("wait 0.2");

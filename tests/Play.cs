@@ -28,6 +28,13 @@ public abstract class Play
             Host.Do(line);
     }
 
+    // Each shot comes to rest and explodes.
+    protected static void ShootAndExplode(int shots)
+    {
+        for (int shot = 0; shot < shots; shot++)
+            Do("key", "move Ball(Clone) 0 0", "wait 0.02");
+    }
+
     // What was printed since the last call: the sounds played and the warnings.
     protected string Printed()
     {

@@ -162,12 +162,6 @@ public class MenuRules : Play
 
 public class GunRules : Play
 {
-    static void ShootAndExplode(int shots)
-    {
-        for (int shot = 0; shot < shots; shot++)
-            Do("key", "move Ball(Clone) 0 0", "wait 0.02");
-    }
-
     [Fact]
     public void NoShellGivesDonkAndNoBall()
     {
