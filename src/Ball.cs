@@ -40,7 +40,7 @@ public class Ball : MonoBehaviour
     }
     private void OnCollisionStay2D(Collision2D col)
     {
-        if (col == null)
+        if (col != null)
         {
             stuckTime = maxStuckTime;
         }

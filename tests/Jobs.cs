@@ -81,6 +81,10 @@ public class Jobs : Play
         Do("hit Ball(Clone) Peg", "wait 0.02");
         Assert.Equal("Score: 15", Text("ScoreText"));
         Assert.Equal(4, Count("Peg"));
+        Do("move Ball(Clone) 0 0", "wait 1.9");
+        Assert.Equal(1, Count("Ball(Clone)"));
+        Do("wait 0.1");
+        Assert.Equal(0, Count("Ball(Clone)"));
     }
 
     [Fact]
